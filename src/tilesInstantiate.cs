@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class tilesInstantiate : MonoBehaviour {
+    public GameObject[] TilesSet, enemies,BonusItems;
+    GameObject Player;
+    float playerNextPos;
+	int NumberOfTiles = 1;
+    float daltaTime,forNextTime, enemiesDaltaTime,forNextEnemy,rockDaltaTime,forNextRock;
+    int shSpd, shPwr;
+	// Use this for initialization
+	void Start () {
+        forNextTime = 7f;
+        forNextEnemy = 3f;
+        forNextRock = 2f;
+        shSpd = PlayerPrefs.GetInt("cssl", 1);
+        shPwr = PlayerPrefs.GetInt("cspl", 1);
+        Player = GameObject.FindGameObjectWithTag("Player");
+		// The higher of the two upgrade levels picks the count; levels 6 and above give 11.
+		// NumberOfTiles is set but not used in this class.
+		if (shSpd >= 6 || shPwr>=6)
+			NumberOfTiles = 11;
+		else if (shSpd == 5 || shPwr == 5)
+			NumberOfTiles = 6;
+		else if (shSpd == 4 || shPwr == 4)
+			NumberOfTiles = 4;
+		else if (shSpd == 3 || shPwr == 3)
+			NumberOfTiles = 3;
+		else if (shSpd == 2 || shPwr == 2)
+			NumberOfTiles = 2;
+		else
+			NumberOfTiles = 1;
+	}
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Timers pause outside Gameplay, but the spawn checks below still run.
+        if (Player.GetComponent<playerControlScript>().currentGameState == playerControlScript.GameStates.Gameplay)
+        {
+            daltaTime += Time.deltaTime;
+            enemiesDaltaTime += Time.deltaTime;
+            rockDaltaTime += Time.deltaTime;
+        }
+
+        if (enemiesDaltaTime >= forNextEnemy)
+        {
+            enemiesDaltaTime = 0f;
+            forNextEnemy = Random.Range(0.2f, 2.5f);
+            // Enemies and rocks spawn 10 units ahead at a random x inside the play width.
+            Instantiate(enemies[0], new Vector2(Random.Range(-2.6f, 2.6f), Player.transform.position.y + 10f), Quaternion.identity);
+        }
+
+        if (rockDaltaTime >= forNextRock)
+        {
+            rockDaltaTime = 0f;
+            forNextRock = Random.Range(0.5f, 2f);
+            Instantiate(enemies[1], new Vector2(Random.Range(-2.6f, 2.6f), Player.transform.position.y + 10f), Quaternion.identity);
+        }
+
+        if (daltaTime >= forNextTime)
+        {
+            daltaTime = 0f;
+            forNextTime = Random.Range(13f, 19f);
+            // Integer Random.Range excludes the top, so indices 0 to 4; BonusItems needs at least
+            // five entries.
+            int rnd = Random.Range(0, 5);
+            BonusItems[rnd].SetActive(true);
+            // Bonus is placed 7.5 above the next tile threshold, ahead of the player.
+            BonusItems[rnd].transform.position = new Vector2(Random.Range(-2.6f, 2.6f), playerNextPos + 7.5f);
+        }
+
+        if (Player.transform.position.y >= playerNextPos)
+        {
+            // A tile set appears every 8 units of climb; Random.Range(0, 3) needs at least three
+            // TilesSet entries.
+            playerNextPos += 8;
+            Instantiate(TilesSet[Random.Range(0, 3)], new Vector2(0, Player.transform.position.y + 10f), Quaternion.identity);
+        }
+    }
+}
