@@ -28,9 +28,6 @@ public class EnemyTileScript : MonoBehaviour
         TilePower = Random.Range(Player.GetComponent<ValuesSettingScript>().tilePowerMin,
                                 Player.GetComponent<ValuesSettingScript>().TilePowerMax);
         maxTilePwr = TilePower;
-        // The displayed number comes from the roll before the rock adjustment below, so a rock can
-        // show a different value until its first hit.
-        gameObject.transform.GetChild(0).gameObject.GetComponent<TextMesh>().text = TilePower + string.Empty;
         sndMgr = GameObject.FindGameObjectWithTag("sound").GetComponent<soundManager>();
         // Rocks are kept tougher than 1 but softer than tiles: 1 becomes 2, 2 and 3 stay, 10
         // becomes 5.
@@ -46,6 +43,7 @@ public class EnemyTileScript : MonoBehaviour
             }
             maxTilePwr = TilePower;
         }
+        gameObject.transform.GetChild(0).gameObject.GetComponent<TextMesh>().text = TilePower + string.Empty;
        
     }
     
