@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             var found = new List<T>();
             foreach (GameObject go in Engine.objects)
-                if (go.activeInHierarchy)
+                if (go.live)
                     foreach (Component c in go.components)
                         if (c is T t)
                             found.Add(t);

@@ -67,16 +67,7 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
         internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        internal static List<Collider2D> Live()
-        {
-            var found = new List<Collider2D>();
-            foreach (GameObject go in Engine.objects)
-                if (go.live)
-                    foreach (Component c in go.components)
-                        if (c is Collider2D col)
-                            found.Add(col);
-            return found;
-        }
+        internal static Collider2D[] Live() => Object.FindObjectsOfType<Collider2D>();
 
         /// <summary>Moves rigidbodies, then sends the enter message for each pair that starts to touch.</summary>
         internal static void Step(float dt)
@@ -86,10 +77,10 @@ namespace UnityEngine
                 body.velocity += gravity * body.gravityScale * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
-            List<Collider2D> live = Live();
+            Collider2D[] live = Live();
             var now = new List<(Collider2D, Collider2D)>();
-            for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+            for (int i = 0; i < live.Length; i++)
+                for (int j = i + 1; j < live.Length; j++)
                     if (Overlap(live[i].Bounds(), live[j].Bounds()))
                         now.Add((live[i], live[j]));
             var started = now.FindAll(pair => !touching.Contains(pair));
@@ -111,7 +102,7 @@ namespace UnityEngine
             }
         }
 
-        static MonoBehaviour[] Behaviours(Collider2D c) =>
+        internal static MonoBehaviour[] Behaviours(Collider2D c) =>
             c.gameObject.components.FindAll(x => x is MonoBehaviour).ConvertAll(x => (MonoBehaviour)x).ToArray();
 
         static bool Overlap((float minX, float minY, float maxX, float maxY) a, (float minX, float minY, float maxX, float maxY) b) =>
