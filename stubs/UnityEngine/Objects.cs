@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            var source = (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, null, map);
             clone.name = source.name + "(Clone)";
@@ -70,10 +70,10 @@ namespace UnityEngine
             return value;
         }
 
-        /// <summary>Takes effect at the end of the frame.</summary>
+        /// <summary>Destroys a game object at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            Engine.toDestroy.Add(obj as GameObject ?? (obj as Component).gameObject);
+            Engine.toDestroy.Add((GameObject)obj);
         }
 
         public static T FindObjectOfType<T>() where T : Object
