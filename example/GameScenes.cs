@@ -202,7 +202,7 @@ public static class GameScenes
 
         GameObject menu = gui.MainMenuPannel = Panel(canvas, "MainMenu");
         foreach (int n in new[] { 4, 5, 6, 7, 8, 9, 17 })
-            Num(gui, menu, n);
+            Num(gui, menu, n, n == 8 ? "start" : null);
         Transform soundButton = menu.transform.GetChild(3); // button 7
         gui.soundBtnOn = Obj("sound on", soundButton);
         gui.SoundBtnOff = Obj("sound off", soundButton);
@@ -287,7 +287,8 @@ public static class GameScenes
 
     static GameObject Panel(GameObject canvas, string name) => Obj(name, canvas.transform);
     static Text Txt(GameObject panel, string name) => Obj(name, panel.transform).AddComponent<Text>();
-    static Button Num(GameGUIController gui, GameObject panel, int number) => Btn(panel, number.ToString(), () => gui.OnButtonClick(number));
+    static Button Num(GameGUIController gui, GameObject panel, int number, string name = null) =>
+        Btn(panel, name ?? number.ToString(), () => gui.OnButtonClick(number));
 
     static Button Btn(GameObject panel, string name, UnityAction click)
     {

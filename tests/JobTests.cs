@@ -26,7 +26,7 @@ public class JobTests
     public void ButtonEightStartsARunWithTheChosenShip()
     {
         NewGame(("plyr", 2));
-        Assert.True(Press("8"));
+        Assert.True(Press("start"));
         Assert.False(Gui.MainMenuPannel.activeSelf);
         Assert.True(Gui.GamePlayPannel.activeSelf);
         Assert.Equal(new[] { false, false, true, false, false }, Gui.plyrImgs.Select(image => image.activeSelf));
@@ -288,11 +288,11 @@ public class JobTests
         Crash();
         Assert.True(Press("1"));
         AssertFreshMenu();
-        Assert.True(Press("8"));
+        Assert.True(Press("start"));
         Crash();
         Assert.True(Press("restart"));
         AssertFreshMenu();
-        Assert.True(Press("8"));
+        Assert.True(Press("start"));
         Assert.True(Press("pause"));
         Assert.True(Press("menu"));
         AssertFreshMenu();
@@ -318,7 +318,7 @@ public class JobTests
         Assert.True(Gui.SoundBtnOff.activeSelf);
         Assert.False(Sounds.BGMusic.isPlaying);
         Assert.False(Sounds.BtnSnd.isPlaying);
-        Assert.True(Press("8"));
+        Assert.True(Press("start"));
         GameScenes.Run(30);
         Assert.False(Sounds.FireSnd1.isPlaying);
 

@@ -35,7 +35,7 @@ static class Play
             foreach (TilesDestroy set in UnityEngine.Object.FindObjectsOfType<TilesDestroy>())
                 UnityEngine.Object.Destroy(set.gameObject);
         }
-        Assert.True(GameScenes.Press("8"));
+        Assert.True(GameScenes.Press("start"));
     }
 
     /// <summary>A rock dropped on the craft, then the game-over delay.</summary>
