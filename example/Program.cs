@@ -89,7 +89,7 @@ public static class Program
             return item.gameObject.name + "=" + text.text;
         Button button = item.GetComponent<Button>();
         string shown = string.Join(" ", Enumerable.Range(0, item.childCount).Select(item.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.gameObject.name));
-        return "[" + item.gameObject.name + (button.image.color.g == 1 && button.image.color.r == 0 ? "*" : "") + (button.interactable ? "" : " (off)")
+        return "[" + item.gameObject.name + (button.image.color.Equals(Color.cyan) ? "*" : "") + (button.interactable ? "" : " (off)")
             + (shown.Length > 0 ? " " + shown : "") + (button.image.sprite != null ? " " + button.image.sprite.name : "") + "]";
     }
 }

@@ -78,10 +78,11 @@ namespace UnityEngine
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
             Collider2D[] live = Live();
+            var bounds = Array.ConvertAll(live, c => c.Bounds());
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Length; i++)
                 for (int j = i + 1; j < live.Length; j++)
-                    if (Overlap(live[i].Bounds(), live[j].Bounds()))
+                    if (Overlap(bounds[i], bounds[j]))
                         now.Add((live[i], live[j]));
             var started = now.FindAll(pair => !touching.Contains(pair));
             touching = new HashSet<(Collider2D, Collider2D)>(now);
