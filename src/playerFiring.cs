@@ -136,16 +136,17 @@ public class playerFiring : MonoBehaviour
         if (other.gameObject.tag == "speed")
         {
 
-            PrevBulletSpeed = gameObject.GetComponent<ValuesSettingScript>().bulletSpeed;
+            if (!IsInvoking("BackToPrevBulletSpeed"))
+                PrevBulletSpeed = gameObject.GetComponent<ValuesSettingScript>().bulletSpeed;
             // Speed pickup doubles bullet speed, capped at 40, and halves the delay, floored at
             // 0.025; 0.3 becomes 0.15.
             gameObject.GetComponent<ValuesSettingScript>().bulletSpeed *= 2;
             if (gameObject.GetComponent<ValuesSettingScript>().bulletSpeed > 40)
                 gameObject.GetComponent<ValuesSettingScript>().bulletSpeed = 40;
 
-            // Taking a second speed pickup before the first expires saves the already boosted
-            // values, so the restore returns to the boosted state, not the base.
-            prevFireDelay = FireDelay;
+            // A second speed pickup before the first expires keeps the saved base values.
+            if (!IsInvoking("BackToPrevBulletSpeed"))
+                prevFireDelay = FireDelay;
             FireDelay = FireDelay / 2;
 
             if (FireDelay <= 0.025f)
@@ -153,8 +154,8 @@ public class playerFiring : MonoBehaviour
 
             other.gameObject.SetActive(false);
 
-            // Effects revert after 5 seconds; overlapping Invokes are not cancelled, so an earlier
-            // timer can end a later pickup early.
+            // Effects revert 5 seconds after the latest pickup; an earlier timer is cancelled.
+            CancelInvoke("BackToPrevBulletSpeed");
             Invoke("BackToPrevBulletSpeed", 5f);
         }
 
@@ -163,6 +164,8 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 1;
             other.gameObject.SetActive(false);
 
+            CancelInvoke("BacktoPrevBullet");
+            CancelInvoke("preBulletPower");
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -171,6 +174,8 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 2;
             other.gameObject.SetActive(false);
 
+            CancelInvoke("BacktoPrevBullet");
+            CancelInvoke("preBulletPower");
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -181,7 +186,8 @@ public class playerFiring : MonoBehaviour
 
             prevBulletPower = gameObject.GetComponent<ValuesSettingScript>().bulletPower;
 
-            // Type 3 ends by resetting to type 1 rather than to the stored ship type.
+            CancelInvoke("BacktoPrevBullet");
+            CancelInvoke("preBulletPower");
             Invoke("preBulletPower", 5f);
 
         }
@@ -190,6 +196,8 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 4;
             other.gameObject.SetActive(false);
 
+            CancelInvoke("BacktoPrevBullet");
+            CancelInvoke("preBulletPower");
             Invoke("BacktoPrevBullet", 5f);
         }
         else if (other.gameObject.tag == "5")
@@ -197,6 +205,8 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 5;
             other.gameObject.SetActive(false);
 
+            CancelInvoke("BacktoPrevBullet");
+            CancelInvoke("preBulletPower");
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -214,7 +224,7 @@ public class playerFiring : MonoBehaviour
     void preBulletPower()
     {
         gameObject.GetComponent<ValuesSettingScript>().bulletPower = prevBulletPower;
-        bulletTypeNumber = 1;
+        bulletTypeNumber = PlayerPrefs.GetInt("plyr") + 1;
     }
 
     void BacktoPrevBullet()

@@ -120,7 +120,7 @@ public class JobTests
     [Fact]
     public void PickUpsBoostShotsSwitchTheTypeAndCountCoins()
     {
-        StartRun(world: false);
+        StartRun(world: false, ("plyr", 3));
         Touch(Spawner.BonusItems[0]);
         Assert.Equal(30, Values.bulletSpeed);
         Assert.Equal(0.15f, Firing.FireDelay);
@@ -130,7 +130,21 @@ public class JobTests
         GameScenes.Run(310);
         Assert.Equal(15, Values.bulletSpeed);
         Assert.Equal(0.3f, Firing.FireDelay);
-        Assert.Equal(1, Firing.bulletTypeNumber);
+        Assert.Equal(4, Firing.bulletTypeNumber);
+        Touch(Spawner.BonusItems[2]);
+        Assert.Equal(3, Firing.bulletTypeNumber);
+        GameScenes.Run(310);
+        Assert.Equal(4, Firing.bulletTypeNumber);
+
+        // A second speed pick-up within five seconds lasts its own five, then the base values return.
+        Touch(Spawner.BonusItems[0]);
+        GameScenes.Run(120);
+        Touch(Spawner.BonusItems[0]);
+        GameScenes.Run(240);
+        Assert.Equal(40, Values.bulletSpeed);
+        GameScenes.Run(70);
+        Assert.Equal(15, Values.bulletSpeed);
+        Assert.Equal(0.3f, Firing.FireDelay);
 
         UnityEngine.Object.Instantiate(CoinPrefab, Craft.position, Quaternion.identity);
         GameScenes.Run(2);

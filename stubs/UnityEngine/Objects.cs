@@ -218,6 +218,10 @@ namespace UnityEngine
             Engine.invokes.Add((this, methodName, Time.time + time));
         }
 
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.target == this && i.method == methodName);
+
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+
         public static void print(object message) => Debug.Log(message);
     }
 }
