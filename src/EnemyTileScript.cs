@@ -59,7 +59,7 @@ public class EnemyTileScript : MonoBehaviour
             Destroy(gameObject);
         }
 
-        if (other.gameObject.tag == "bullet")
+        if (other.gameObject.tag == "bullet" && TilePower > 0)
         {
             sndMgr.BulletHitSound();
 
@@ -83,7 +83,7 @@ public class EnemyTileScript : MonoBehaviour
             {
                 ha = 0;
             }
-            if (gameObject.transform.childCount > 1)
+            if (gameObject.transform.childCount > 2)
             {
                 // Child 2 is scaled on x to the fraction of power left; at 15 of 30 it becomes
                 // 0.5.
@@ -107,7 +107,7 @@ public class EnemyTileScript : MonoBehaviour
                 {
                     RockObj.SetActive(false);
                 }
-                if (temp2!=null )
+                if (gameObject.transform.parent != null)
                 {
                     temp2 = gameObject.transform.parent.gameObject;
                     if (gameObject.transform.GetChild(1) != null)

@@ -166,6 +166,7 @@ public class JobTests
         StartRun(world: false, ("tilemin", 4), ("tilemax", 5));
         GameObject set = UnityEngine.Object.Instantiate(Spawner.TilesSet[2], Craft.position + new Vector3(0, 4, 0), Quaternion.identity);
         EnemyTileScript tile = set.transform.GetChild(1).GetComponent<EnemyTileScript>();
+        GameObject blast = tile.transform.GetChild(1).gameObject;
         GameScenes.Run(1);
         Assert.Equal("4", Shown(tile));
         Assert.True(RunUntil(() => Values.GetScore() > 0));
@@ -178,6 +179,14 @@ public class JobTests
         Assert.Equal(4, Values.GetScore());
         Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<CoinScript>());
         Assert.True(Sounds.TileBlastSnd1.isPlaying);
+        Assert.True(blast.activeInHierarchy);
+
+        // A tile without a health bar is worn down all the same.
+        set = UnityEngine.Object.Instantiate(Spawner.TilesSet[2], Craft.position + new Vector3(0, 4, 0), Quaternion.identity);
+        tile = set.transform.GetChild(1).GetComponent<EnemyTileScript>();
+        UnityEngine.Object.Destroy(tile.transform.GetChild(2).gameObject);
+        Assert.True(RunUntil(() => !tile.gameObject.activeInHierarchy));
+        Assert.Equal(8, Values.GetScore());
     }
 
     [Fact]
