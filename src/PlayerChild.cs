@@ -36,10 +36,11 @@ public class PlayerChild : MonoBehaviour {
             plyr.GetComponent<CircleCollider2D> ().isTrigger = true;
             FindObjectOfType<GameGUIController>().IsGameOver = true;
 
-            // The flag keeps a second hit from adding the same score to the running total again.
+            // The flag keeps a second hit from adding the same score and coins to the totals again.
             if (!isScoreAdded) {
                 isScoreAdded = true;
                 PlayerPrefs.SetInt("totalpts", PlayerPrefs.GetInt("totalpts") + transform.parent.GetComponent<ValuesSettingScript>().GetScore());
+                PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins") + transform.parent.GetComponent<ValuesSettingScript> ().getCoins ());
                 PlayerPrefs.Save();
             }
 			// High score is only written when this run beats it, so an equal score leaves it
@@ -48,10 +49,6 @@ public class PlayerChild : MonoBehaviour {
 				PlayerPrefs.SetInt ("highscore", transform.parent.GetComponent<ValuesSettingScript> ().GetScore ());
 				PlayerPrefs.Save ();
 			}
-			// Coins are added on every qualifying hit, without the isScoreAdded guard, and are not
-			// saved explicitly here.
-			PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins") + transform.parent.GetComponent<ValuesSettingScript> ().getCoins ());
-
 			// Child order on the player matters: index 1 is the one shown after the crash, indices
 			// 0 and 2 to 5 are hidden.
 			plyr.transform.GetChild (0).gameObject.SetActive (false);
