@@ -19,8 +19,6 @@ public class FireRockScript : MonoBehaviour
         // Overrides any speed set in the inspector.
         speed = 1.5f;
         RandomRotation = Random.Range(0, 6);
-        // This overwrites the random pick, so only the first rotation branch ever runs.
-        RandomRotation = 0;
         // Int overload: the spin speed is a whole number from 50 to 199 degrees per second.
         rockRotationSpeed = Random.Range(50, 200);
 	}

@@ -111,7 +111,8 @@ public class RuleTests
         GameObject coin = UnityEngine.Object.Instantiate(CoinPrefab, above - new Vector3(4, 0, 0), Quaternion.identity);
         GameScenes.Run(30);
         Assert.Equal(above.y - 0.75f, rock.transform.position.y, 2);
-        Assert.NotEqual(0, rock.GetComponent<EnemyTileScript>().RockObj.transform.rotation.x);
+        Quaternion spin = rock.GetComponent<EnemyTileScript>().RockObj.transform.rotation;
+        Assert.NotEqual(0, spin.x * spin.x + spin.y * spin.y + spin.z * spin.z);
         Assert.InRange(moving.transform.position.x, -2.65f, -0.6645f);
         Assert.True(coin.transform.position.y > above.y);
         Assert.True(RunUntil(() => !rock.activeInHierarchy && !coin.activeInHierarchy));
