@@ -50,9 +50,9 @@ public class CloudMovement : MonoBehaviour {
 			transform.Translate (Vector2.right * Time.deltaTime * speed);
 			if (transform.position.x > XPos2) {
 				toggle = false;
-				// At each turn the height is drawn between YPos2 and YPos1, so clouds stay in the
-				// 1.6 to 5.5 band in world space.
-				transform.position = new Vector2 (transform.position.x, Random.Range (YPos2, YPos1));
+				// At each turn the height is drawn between YPos2 and YPos1 above the player, so
+				// clouds stay in the 1.6 to 5.5 band ahead of it.
+				transform.position = new Vector2 (transform.position.x, Player.transform.position.y + Random.Range (YPos2, YPos1));
 				speed = Random.Range (0.5f, 1.2f);
 				// Clouds turned at an edge are drawn 0.4 to 1.2, larger than the 0.2 to 0.5 chosen
 				// in Start.
@@ -63,7 +63,7 @@ public class CloudMovement : MonoBehaviour {
 			transform.Translate (Vector2.left * Time.deltaTime * speed);
 			if (transform.position.x <XPos1) {
 				toggle = true;
-				transform.position = new Vector2 (transform.position.x, Random.Range (YPos2, YPos1));
+				transform.position = new Vector2 (transform.position.x, Player.transform.position.y + Random.Range (YPos2, YPos1));
 				speed = Random.Range (0.5f, 1.2f);
 				size =Random.Range (0.4f, 1.2f);
 				transform.localScale = new Vector2 (size, size);
