@@ -136,7 +136,8 @@ public class playerFiring : MonoBehaviour
         if (other.gameObject.tag == "speed")
         {
 
-            if (!IsInvoking("BackToPrevBulletSpeed"))
+            bool speedBoosted = IsInvoking("BackToPrevBulletSpeed");
+            if (!speedBoosted)
                 PrevBulletSpeed = gameObject.GetComponent<ValuesSettingScript>().bulletSpeed;
             // Speed pickup doubles bullet speed, capped at 40, and halves the delay, floored at
             // 0.025; 0.3 becomes 0.15.
@@ -145,7 +146,7 @@ public class playerFiring : MonoBehaviour
                 gameObject.GetComponent<ValuesSettingScript>().bulletSpeed = 40;
 
             // A second speed pickup before the first expires keeps the saved base values.
-            if (!IsInvoking("BackToPrevBulletSpeed"))
+            if (!speedBoosted)
                 prevFireDelay = FireDelay;
             FireDelay = FireDelay / 2;
 
