@@ -225,7 +225,7 @@ public class playerFiring : MonoBehaviour
     void preBulletPower()
     {
         gameObject.GetComponent<ValuesSettingScript>().bulletPower = prevBulletPower;
-        bulletTypeNumber = PlayerPrefs.GetInt("plyr") + 1;
+        BacktoPrevBullet();
     }
 
     void BacktoPrevBullet()
