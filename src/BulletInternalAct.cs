@@ -84,7 +84,7 @@ public class BulletInternalAct : MonoBehaviour
             this.gameObject.transform.GetChild(0).transform.position = new Vector2(this.gameObject.transform.position.x - 0.7f, this.gameObject.transform.position.y - 0.013f);
             this.gameObject.transform.GetChild(1).transform.position = new Vector2(this.gameObject.transform.position.x + 0.7f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(2).transform.position = new Vector2(this.gameObject.transform.position.x - 0.42f, this.gameObject.transform.position.y);
-            this.gameObject.transform.GetChild(3).transform.position = new Vector2(this.gameObject.transform.position.x + 0.42f, this.gameObject.transform.position.y + 0);
+            this.gameObject.transform.GetChild(3).transform.position = new Vector2(this.gameObject.transform.position.x + 0.42f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(4).transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.55f);
             this.gameObject.transform.GetChild(5).transform.position = new Vector2(this.gameObject.transform.position.x + 0.14f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(6).transform.position = new Vector2(this.gameObject.transform.position.x - 0.14f, this.gameObject.transform.position.y);
@@ -211,7 +211,7 @@ public class BulletInternalAct : MonoBehaviour
             this.gameObject.transform.GetChild(0).transform.position = new Vector2(this.gameObject.transform.position.x - 0.7f, this.gameObject.transform.position.y - 0.013f);
             this.gameObject.transform.GetChild(1).transform.position = new Vector2(this.gameObject.transform.position.x + 0.7f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(2).transform.position = new Vector2(this.gameObject.transform.position.x - 0.42f, this.gameObject.transform.position.y);
-            this.gameObject.transform.GetChild(3).transform.position = new Vector2(this.gameObject.transform.position.x + 0.42f, this.gameObject.transform.position.y + 0);
+            this.gameObject.transform.GetChild(3).transform.position = new Vector2(this.gameObject.transform.position.x + 0.42f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(4).transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.55f);
             this.gameObject.transform.GetChild(5).transform.position = new Vector2(this.gameObject.transform.position.x + 0.14f, this.gameObject.transform.position.y);
             this.gameObject.transform.GetChild(6).transform.position = new Vector2(this.gameObject.transform.position.x - 0.14f, this.gameObject.transform.position.y);

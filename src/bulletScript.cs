@@ -69,7 +69,7 @@ public class bulletScript : MonoBehaviour
             // starts moving again 0.1 seconds later. Before any hit is stored, that point is (0,
             // 0).
             isMoving = false;
-            this.gameObject.transform.position = new Vector2(otherObjectPos.x, otherObjectPos.y);
+            this.gameObject.transform.position = otherObjectPos;
             Invoke("tomoving",0.1f);
         }
       }
@@ -88,7 +88,7 @@ public class bulletScript : MonoBehaviour
             this.gameObject.SetActive(false);
             if (is2ndBullet)
             {
-                this.gameObject.transform.parent.gameObject.gameObject.SetActive(false);
+                this.gameObject.transform.parent.gameObject.SetActive(false);
             }
         }
         if (other.gameObject.tag == "enemy")
@@ -97,7 +97,7 @@ public class bulletScript : MonoBehaviour
             this.gameObject.SetActive(false);
             if (is2ndBullet)
             {
-                this.gameObject.transform.parent.gameObject.gameObject.SetActive(false);
+                this.gameObject.transform.parent.gameObject.SetActive(false);
             }
         }
 
