@@ -14,7 +14,7 @@ public class EnemyTileScript : MonoBehaviour
     soundManager sndMgr;
     public GameObject Coin;
     bool isTempObj;
-    GameObject temp2;
+    GameObject parentObj;
 
     public bool IsRock;
 
@@ -63,31 +63,31 @@ public class EnemyTileScript : MonoBehaviour
         {
             sndMgr.BulletHitSound();
 
-            // K is the score earned: the full bullet power, or only the remaining power N when the
-            // shot overkills. With 5 power left and bullet power 8, K is 5.
-            int K =0, N = TilePower;
+            // points is the score earned: the full bullet power, or only the power left before the
+            // hit when the shot overkills. With 5 power left and bullet power 8, points is 5.
+            int points =0, powerBefore = TilePower;
             TilePower -= Player.GetComponent<ValuesSettingScript>().bulletPower;
             if(TilePower>=0)
             {
-                K = Player.GetComponent<ValuesSettingScript>().bulletPower;
+                points = Player.GetComponent<ValuesSettingScript>().bulletPower;
             }
             else
             {
-                K = N;
+                points = powerBefore;
             }
-            Player.GetComponent<ValuesSettingScript>().SetScore(K);
+            Player.GetComponent<ValuesSettingScript>().SetScore(points);
             gameObject.transform.GetChild(0).gameObject.GetComponent<TextMesh>().text = TilePower + string.Empty;
-            float ha = TilePower;
+            float powerLeft = TilePower;
             // The health bar width is clamped so it never flips negative.
-            if (ha < 0)
+            if (powerLeft < 0)
             {
-                ha = 0;
+                powerLeft = 0;
             }
             if (gameObject.transform.childCount > 2)
             {
                 // Child 2 is scaled on x to the fraction of power left; at 15 of 30 it becomes
                 // 0.5.
-                gameObject.transform.GetChild(2).gameObject.transform.localScale = new Vector2((ha / maxTilePwr) * 1f, gameObject.transform.GetChild(2).gameObject.transform.localScale.y);
+                gameObject.transform.GetChild(2).gameObject.transform.localScale = new Vector2(powerLeft / maxTilePwr, gameObject.transform.GetChild(2).gameObject.transform.localScale.y);
             }
             if (TilePower <= 0)
             {
@@ -102,17 +102,17 @@ public class EnemyTileScript : MonoBehaviour
                     gameObject.transform.GetChild(1).transform.gameObject.SetActive(true);
                 }
 
-                GameObject tempobj = gameObject.transform.GetChild(1).transform.gameObject;
+                GameObject blastObj = gameObject.transform.GetChild(1).transform.gameObject;
                 if (IsRock==true)
                 {
                     RockObj.SetActive(false);
                 }
                 if (gameObject.transform.parent != null)
                 {
-                    temp2 = gameObject.transform.parent.gameObject;
+                    parentObj = gameObject.transform.parent.gameObject;
                     if (gameObject.transform.GetChild(1) != null)
                     {
-                        tempobj.transform.parent = temp2.transform;
+                        blastObj.transform.parent = parentObj.transform;
                     }
                 }
                 Destroy(gameObject);
