@@ -68,19 +68,19 @@ public class GameGUIController : MonoBehaviour {
     /// </summary>
     public static bool soundState;
 
-    int p1Price;
     int p2Price;
     int p3Price;
     int p4Price;
+    int p5Price;
 
     // Use this for initialization
     void Start()
     {
-        // Costs in coins for ships 2 to 5; p1Price belongs to the second ship, stored under "p2".
-        p1Price = 150;
-        p2Price = 300;
-        p3Price = 500;
-        p4Price = 1000;
+        // Costs in coins for ships 2 to 5, each stored under its own key, "p2" to "p5".
+        p2Price = 150;
+        p3Price = 300;
+        p4Price = 500;
+        p5Price = 1000;
 
         Player = GameObject.FindGameObjectWithTag("Player");
         playerContrlScript = Player.GetComponent<playerControlScript>();
@@ -266,12 +266,12 @@ public class GameGUIController : MonoBehaviour {
                 sndMgr.LevelUpSound();
                 // Stored as the time between shots, so lowering it fires faster; 0.012 is removed
                 // per level, never below 0.03, so from 0.3 it takes 23 levels to reach the floor.
-                float X = PlayerPrefs.GetFloat("shootingspeed", 0.3f) - 0.012f;
-                if (X < 0.03f)
+                float shotDelay = PlayerPrefs.GetFloat("shootingspeed", 0.3f) - 0.012f;
+                if (shotDelay < 0.03f)
                 {
-                    X = 0.03f;
+                    shotDelay = 0.03f;
                 }
-                PlayerPrefs.SetFloat("shootingspeed", X);
+                PlayerPrefs.SetFloat("shootingspeed", shotDelay);
                 // Points can only be spent here because the button is enabled only when totalpts
                 // covers csslm.
                 PlayerPrefs.SetInt("totalpts", PlayerPrefs.GetInt("totalpts") - PlayerPrefs.GetInt("csslm", 50));
@@ -393,10 +393,10 @@ public class GameGUIController : MonoBehaviour {
                 // does nothing and the current selection stays.
                 if(PlayerPrefs.GetInt("p2") == 0)
                 {
-                    if(PlayerPrefs.GetInt("coins") >= p1Price)
+                    if(PlayerPrefs.GetInt("coins") >= p2Price)
                     {
                         PlayerPrefs.SetInt("p2",1);
-                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") -p1Price);
+                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") -p2Price);
                         lock1.SetActive(false);
                     }
                     else
@@ -425,10 +425,10 @@ public class GameGUIController : MonoBehaviour {
             case 14: //player 3
                 if (PlayerPrefs.GetInt("p3") == 0)
                 {
-                    if (PlayerPrefs.GetInt("coins") >= p2Price)
+                    if (PlayerPrefs.GetInt("coins") >= p3Price)
                     {
                         PlayerPrefs.SetInt("p3", 1);
-                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p2Price);
+                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p3Price);
                         lock2.SetActive(false);
                     }
                     else
@@ -455,10 +455,10 @@ public class GameGUIController : MonoBehaviour {
             case 15: //player 4
                 if (PlayerPrefs.GetInt("p4") == 0)
                 {
-                    if (PlayerPrefs.GetInt("coins") >= p3Price)
+                    if (PlayerPrefs.GetInt("coins") >= p4Price)
                     {
                         PlayerPrefs.SetInt("p4", 1);
-                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p3Price);
+                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p4Price);
                         lock3.SetActive(false);
                     }
                     else
@@ -486,10 +486,10 @@ public class GameGUIController : MonoBehaviour {
             case 16: //player 5
                 if (PlayerPrefs.GetInt("p5") == 0)
                 {
-                    if (PlayerPrefs.GetInt("coins") >= p4Price)
+                    if (PlayerPrefs.GetInt("coins") >= p5Price)
                     {
                         PlayerPrefs.SetInt("p5", 1);
-                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p4Price);
+                        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - p5Price);
                         lock4.SetActive(false);
                     }
                     else
@@ -545,8 +545,7 @@ public class GameGUIController : MonoBehaviour {
         }
         else if (score >= 1000)
         {
-            float h = score;
-            scre = h / 1000f;
+            scre = score / 1000f;
             scr = Math.Round(scre, 2) + "K";
         }
 
@@ -601,12 +600,12 @@ public class GameGUIController : MonoBehaviour {
         PlayerPrefs.SetInt("tilemax", PlayerPrefs.GetInt("tilemax") + PlayerPrefs.GetInt("tilemax") / 3);
 
         // Bullet speed starts at 15, rises 0.7 per upgrade and is capped at 30.
-        float X = PlayerPrefs.GetFloat("bulletspeed", 15);
-        X += 0.7f;
-        if (X > 30)
+        float bulletSpeed = PlayerPrefs.GetFloat("bulletspeed", 15);
+        bulletSpeed += 0.7f;
+        if (bulletSpeed > 30)
         {
-            X = 30;
+            bulletSpeed = 30;
         }
-        PlayerPrefs.SetFloat("bulletspeed", X);
+        PlayerPrefs.SetFloat("bulletspeed", bulletSpeed);
     }
 }
