@@ -12,8 +12,6 @@ public class TouchControlsScript : MonoBehaviour
 	private float tempx;
 	private float prevPos,currentPos;
 	private float currentRotation, tempRotation;
-	public	TouchControlsScript()
-	{}
 
 	void Start()
 	{
