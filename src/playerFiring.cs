@@ -165,8 +165,7 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 1;
             other.gameObject.SetActive(false);
 
-            CancelInvoke("BacktoPrevBullet");
-            CancelInvoke("preBulletPower");
+            CancelBulletRevert();
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -175,8 +174,7 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 2;
             other.gameObject.SetActive(false);
 
-            CancelInvoke("BacktoPrevBullet");
-            CancelInvoke("preBulletPower");
+            CancelBulletRevert();
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -187,8 +185,7 @@ public class playerFiring : MonoBehaviour
 
             prevBulletPower = gameObject.GetComponent<ValuesSettingScript>().bulletPower;
 
-            CancelInvoke("BacktoPrevBullet");
-            CancelInvoke("preBulletPower");
+            CancelBulletRevert();
             Invoke("preBulletPower", 5f);
 
         }
@@ -197,8 +194,7 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 4;
             other.gameObject.SetActive(false);
 
-            CancelInvoke("BacktoPrevBullet");
-            CancelInvoke("preBulletPower");
+            CancelBulletRevert();
             Invoke("BacktoPrevBullet", 5f);
         }
         else if (other.gameObject.tag == "5")
@@ -206,8 +202,7 @@ public class playerFiring : MonoBehaviour
             bulletTypeNumber = 5;
             other.gameObject.SetActive(false);
 
-            CancelInvoke("BacktoPrevBullet");
-            CancelInvoke("preBulletPower");
+            CancelBulletRevert();
             Invoke("BacktoPrevBullet", 5f);
         }
 
@@ -220,6 +215,13 @@ public class playerFiring : MonoBehaviour
             sndMgr.CoinSound();
         }
 
+    }
+
+    /// <summary>A new bullet-type pickup drops the revert still pending from an earlier one.</summary>
+    void CancelBulletRevert()
+    {
+        CancelInvoke("BacktoPrevBullet");
+        CancelInvoke("preBulletPower");
     }
 
     void preBulletPower()
