@@ -59,8 +59,8 @@ public class GameGUIController : MonoBehaviour {
     public bool IsGameOver;
 
     playerControlScript playerContrlScript;
-    string scr;
-    float scre;
+    string formattedScore;
+    float scaledScore;
     soundManager sndMgr;
     int currentPlayer = 1;
     /// <summary>
@@ -287,7 +287,7 @@ public class GameGUIController : MonoBehaviour {
 
             case 3:
                 sndMgr.LevelUpSound();
-                pwrStng();
+                setShootingPower();
                 PlayerPrefs.SetInt("totalpts", PlayerPrefs.GetInt("totalpts") - PlayerPrefs.GetInt("csplm", 50));
                 PlayerPrefs.SetInt("cspl", PlayerPrefs.GetInt("cspl", 1) + 1);
                 setPowerOfTiles();
@@ -540,21 +540,21 @@ public class GameGUIController : MonoBehaviour {
     {
         if (score < 1000)
         {
-            scre = score;
-            scr = scre + string.Empty;
+            scaledScore = score;
+            formattedScore = scaledScore + string.Empty;
         }
         else if (score >= 1000)
         {
-            scre = score / 1000f;
-            scr = Math.Round(scre, 2) + "K";
+            scaledScore = score / 1000f;
+            formattedScore = Math.Round(scaledScore, 2) + "K";
         }
 
 
 
-        return scr;
+        return formattedScore;
     }
 
-    void pwrStng()
+    void setShootingPower()
     {
         // Power grows in steps: 0 or 1 becomes 2, 2 becomes 4, 4 to 14 grows by half, above 14 by
         // a quarter. An unset key reads 0, so the first purchase gives 2. A stored 3 falls to the
