@@ -8,10 +8,10 @@ public class TouchControlsScript : MonoBehaviour
 	GameObject MyPlayer;
 	private Vector3 screenPoint;
 	private Vector3 offset;
-	private Vector2 PCurrentPos;
-	private float tempx;
+	private Vector2 dragTarget;
+	private float easedX;
 	private float prevPos,currentPos;
-	private float currentRotation, tempRotation;
+	private float currentRotation, tilt;
 
 	void Start()
 	{
@@ -27,28 +27,28 @@ public class TouchControlsScript : MonoBehaviour
 		transform.position=new Vector3(0,MyPlayer.transform.position.y,-2f);
 		// Eases the craft toward the dragged target, about a fifth of the gap per 1/100 second at
 		// 100 fps, then clamps it to ±2.79.
-		tempx=Mathf.Lerp(MyPlayer.transform.position.x,PCurrentPos.x,Time.deltaTime*20);
+		easedX=Mathf.Lerp(MyPlayer.transform.position.x,dragTarget.x,Time.deltaTime*20);
 
-		if(tempx<-2.79f)
-			tempx=-2.79f;
-		else if(tempx>2.79f)
-			tempx=2.79f;
+		if(easedX<-2.79f)
+			easedX=-2.79f;
+		else if(easedX>2.79f)
+			easedX=2.79f;
 
-		MyPlayer.transform.position= new Vector2(tempx,MyPlayer.transform.position.y);
+		MyPlayer.transform.position= new Vector2(easedX,MyPlayer.transform.position.y);
 
 		currentPos = MyPlayer.transform.position.x;
 
 		// Sideways motion builds a tilt, clamped to ±1.3, that then decays back to level.
-		tempRotation+=(currentPos- prevPos)*2;
-		if(tempRotation<-1.3f)
-			tempRotation=-1.3f;
-		else if(tempRotation>1.3f)
-			tempRotation=1.3f;
+		tilt+=(currentPos- prevPos)*2;
+		if(tilt<-1.3f)
+			tilt=-1.3f;
+		else if(tilt>1.3f)
+			tilt=1.3f;
 
 		// EulerRotation takes radians and is fed quaternion components as angles; only the y value
 		// is meaningful here.
-		MyPlayer.transform.rotation = Quaternion.Slerp(MyPlayer.transform.rotation, Quaternion.EulerRotation(MyPlayer.transform.rotation.x, -tempRotation,MyPlayer.transform.rotation.z),Time.deltaTime*10);
-		tempRotation=Mathf.Lerp(tempRotation,0,Time.deltaTime*6);
+		MyPlayer.transform.rotation = Quaternion.Slerp(MyPlayer.transform.rotation, Quaternion.EulerRotation(MyPlayer.transform.rotation.x, -tilt,MyPlayer.transform.rotation.z),Time.deltaTime*10);
+		tilt=Mathf.Lerp(tilt,0,Time.deltaTime*6);
 	}
 
 	void OnMouseDown()
@@ -76,14 +76,14 @@ public class TouchControlsScript : MonoBehaviour
 			{
 				Vector3 curScreenPoint= new Vector3 (Input.mousePosition.x, MyPlayer.transform.position.y, screenPoint.z);
 				Vector3 curPosition = Camera.main.ScreenToWorldPoint (curScreenPoint) + offset;
-				PCurrentPos=new Vector2(curPosition.x,MyPlayer.transform.position.y);
+				dragTarget=new Vector2(curPosition.x,MyPlayer.transform.position.y);
 
 				// At the edge the target is pinned to ±2.8 so a drag cannot push the craft
 				// outward.
 				if (MyPlayer.transform.position.x <= -2.8f)
-					PCurrentPos = new Vector3 (-2.8f, MyPlayer.transform.position.y, curPosition.z);
+					dragTarget = new Vector3 (-2.8f, MyPlayer.transform.position.y, curPosition.z);
 				else if (MyPlayer.transform.position.x >= 2.8f)
-						PCurrentPos = new Vector3 (2.8f, MyPlayer.transform.position.y, curPosition.z);
+						dragTarget = new Vector3 (2.8f, MyPlayer.transform.position.y, curPosition.z);
 			}
 		}
 	}
