@@ -6,26 +6,26 @@ public class tilesInstantiate : MonoBehaviour {
     float playerNextPos;
 	int NumberOfTiles = 1;
     float daltaTime,forNextTime, enemiesDaltaTime,forNextEnemy,rockDaltaTime,forNextRock;
-    int shSpd, shPwr;
+    int speedLevel, powerLevel;
 	// Use this for initialization
 	void Start () {
         forNextTime = 7f;
         forNextEnemy = 3f;
         forNextRock = 2f;
-        shSpd = PlayerPrefs.GetInt("cssl", 1);
-        shPwr = PlayerPrefs.GetInt("cspl", 1);
+        speedLevel = PlayerPrefs.GetInt("cssl", 1);
+        powerLevel = PlayerPrefs.GetInt("cspl", 1);
         Player = GameObject.FindGameObjectWithTag("Player");
 		// The higher of the two upgrade levels picks the count; levels 6 and above give 11.
 		// NumberOfTiles is set but not used in this class.
-		if (shSpd >= 6 || shPwr>=6)
+		if (speedLevel >= 6 || powerLevel>=6)
 			NumberOfTiles = 11;
-		else if (shSpd == 5 || shPwr == 5)
+		else if (speedLevel == 5 || powerLevel == 5)
 			NumberOfTiles = 6;
-		else if (shSpd == 4 || shPwr == 4)
+		else if (speedLevel == 4 || powerLevel == 4)
 			NumberOfTiles = 4;
-		else if (shSpd == 3 || shPwr == 3)
+		else if (speedLevel == 3 || powerLevel == 3)
 			NumberOfTiles = 3;
-		else if (shSpd == 2 || shPwr == 2)
+		else if (speedLevel == 2 || powerLevel == 2)
 			NumberOfTiles = 2;
 		else
 			NumberOfTiles = 1;
@@ -63,10 +63,10 @@ public class tilesInstantiate : MonoBehaviour {
             forNextTime = Random.Range(13f, 19f);
             // Integer Random.Range excludes the top, so indices 0 to 4; BonusItems needs at least
             // five entries.
-            int rnd = Random.Range(0, 5);
-            BonusItems[rnd].SetActive(true);
+            int bonusIndex = Random.Range(0, 5);
+            BonusItems[bonusIndex].SetActive(true);
             // Bonus is placed 7.5 above the next tile threshold, ahead of the player.
-            BonusItems[rnd].transform.position = new Vector2(Random.Range(-2.6f, 2.6f), playerNextPos + 7.5f);
+            BonusItems[bonusIndex].transform.position = new Vector2(Random.Range(-2.6f, 2.6f), playerNextPos + 7.5f);
         }
 
         if (Player.transform.position.y >= playerNextPos)
