@@ -9,13 +9,13 @@ public class PlayerChild : MonoBehaviour {
 
 	private bool isScoreAdded;
     private soundManager sndMgr;
-    private GameObject plyr;
+    private GameObject player;
     public static bool adsShow;
 
 	// Use this for initialization
 	void Start () {
 		isScoreAdded = false;
-        plyr = GameObject.FindGameObjectWithTag("Player");
+        player = GameObject.FindGameObjectWithTag("Player");
         sndMgr = GameObject.FindGameObjectWithTag("sound").GetComponent<soundManager>();
 	}
 
@@ -33,7 +33,7 @@ public class PlayerChild : MonoBehaviour {
             sndMgr.GameOverSound();
             // Turning the player's circle collider into a trigger stops further physical pushes
             // after the crash.
-            plyr.GetComponent<CircleCollider2D> ().isTrigger = true;
+            player.GetComponent<CircleCollider2D> ().isTrigger = true;
             FindObjectOfType<GameGUIController>().IsGameOver = true;
 
             // The flag keeps a second hit from adding the same score and coins to the totals again.
@@ -51,12 +51,12 @@ public class PlayerChild : MonoBehaviour {
 			}
 			// Child order on the player matters: index 1 is the one shown after the crash, indices
 			// 0 and 2 to 5 are hidden.
-			plyr.transform.GetChild (0).gameObject.SetActive (false);
-			plyr.transform.GetChild (2).gameObject.SetActive (false);
-			plyr.transform.GetChild (3).gameObject.SetActive (false);
-			plyr.transform.GetChild (4).gameObject.SetActive (false);
-			plyr.transform.GetChild (5).gameObject.SetActive (false);
-			plyr.transform.GetChild (1).gameObject.SetActive (true);
+			player.transform.GetChild (0).gameObject.SetActive (false);
+			player.transform.GetChild (2).gameObject.SetActive (false);
+			player.transform.GetChild (3).gameObject.SetActive (false);
+			player.transform.GetChild (4).gameObject.SetActive (false);
+			player.transform.GetChild (5).gameObject.SetActive (false);
+			player.transform.GetChild (1).gameObject.SetActive (true);
 			Viberation.Vibrate (700);
 			
 		}
